@@ -1,0 +1,29 @@
+using System;
+using System.Threading.Tasks;
+
+namespace Sydetix.Hooks.Extensions
+{
+    public static class System_Threading_Tasks_StandardTaskContinuation
+    {
+        /// <summary>
+        /// Gets the delegates that identify the current continuation task's continuations for the debugger.
+        /// This returns null if the continuation has no task.
+        /// </summary>
+        public static Delegate[] GetDelegateContinuationsForDebuggerEx(this StandardTaskContinuation @this)
+        {
+            Task m_task = @this.m_task;
+            if (m_task == null)
+            {
+                return null;
+            }
+
+            if (m_task.m_action is Delegate)
+            {
+                return new Delegate[] { (Delegate)m_task.m_action };
+            }
+
+            var action = new Action(m_task.InnerInvoke);
+            return new Delegate[] { action };
+        }
+    }
+}
