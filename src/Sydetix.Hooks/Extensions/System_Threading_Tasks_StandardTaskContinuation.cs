@@ -9,7 +9,7 @@ namespace Sydetix.Hooks.Extensions
         /// Gets the delegates that identify the current continuation task's continuations for the debugger.
         /// This returns null if the continuation has no task.
         /// </summary>
-        public static Delegate[] GetDelegateContinuationsForDebuggerEx(this StandardTaskContinuation @this)
+        public static Delegate[] GetDelegateContinuationsForDebuggerEx(this ContinueWithTaskContinuation @this)
         {
             Task m_task = @this.m_task;
             if (m_task == null)

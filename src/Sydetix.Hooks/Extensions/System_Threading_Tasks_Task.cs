@@ -43,7 +43,7 @@ namespace Sydetix.Hooks.Extensions
             {
                 return new Delegate[] { AsyncMethodBuilderCore.TryGetStateMachineForDebugger(action) };
             }
-            else if (continuationObject is StandardTaskContinuation tc)
+            else if (continuationObject is ContinueWithTaskContinuation tc)
             {
                 return System_Threading_Tasks_StandardTaskContinuation.GetDelegateContinuationsForDebuggerEx(tc);
             }
