@@ -45,7 +45,7 @@ namespace Sydetix.Hooks.Extensions
             }
             else if (continuationObject is ContinueWithTaskContinuation tc)
             {
-                return System_Threading_Tasks_StandardTaskContinuation.GetDelegateContinuationsForDebuggerEx(tc);
+                return System_Threading_Tasks_ContinueWithTaskContinuation.GetDelegateContinuationsForDebuggerEx(tc);
             }
             else if (continuationObject is TaskContinuation c)
             {

@@ -3,7 +3,7 @@ using System.Threading.Tasks;
 
 namespace Sydetix.Hooks.Extensions
 {
-    public static class System_Threading_Tasks_StandardTaskContinuation
+    public static class System_Threading_Tasks_ContinueWithTaskContinuation
     {
         /// <summary>
         /// Gets the delegates that identify the current continuation task's continuations for the debugger.
