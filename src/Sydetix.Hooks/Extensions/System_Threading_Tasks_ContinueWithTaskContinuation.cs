@@ -17,13 +17,12 @@ namespace Sydetix.Hooks.Extensions
                 return null;
             }
 
-            if (m_task.m_action is Delegate)
+            if (m_task.m_action is Delegate action)
             {
-                return new Delegate[] { (Delegate)m_task.m_action };
+                return new Delegate[] { action };
             }
 
-            var action = new Action(m_task.InnerInvoke);
-            return new Delegate[] { action };
+            return new Delegate[] { new Action(m_task.InnerInvoke) };
         }
     }
 }

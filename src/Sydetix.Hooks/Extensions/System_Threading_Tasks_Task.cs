@@ -20,15 +20,14 @@ namespace Sydetix.Hooks.Extensions
                 return default;
             }
 
-            if (m_continuationObject == (object)@this)
+            if (m_continuationObject == @this)
             {
                 return default;
             }
             else
             {
                 // Otherwise, parse the contents and build up an array of all the delegates involved.
-                Delegate[] result = GetDelegatesFromContinuationObjectExtended(m_continuationObject);
-                return result;
+                return GetDelegatesFromContinuationObjectExtended(m_continuationObject);
             }
         }
 
