@@ -11,18 +11,18 @@ namespace Sydetix.Hooks.Extensions
         /// </summary>
         public static Delegate[] GetDelegateContinuationsForDebuggerEx(this ContinueWithTaskContinuation @this)
         {
-            Task m_task = @this.m_task;
-            if (m_task == null)
+            Task task = @this.m_task;
+            if (task == null)
             {
                 return null;
             }
 
-            if (m_task.m_action is Delegate action)
+            if (task.m_action is Delegate action)
             {
                 return new Delegate[] { action };
             }
 
-            return new Delegate[] { new Action(m_task.InnerInvoke) };
+            return new Delegate[] { new Action(task.InnerInvoke) };
         }
     }
 }

@@ -14,20 +14,20 @@ namespace Sydetix.Hooks.Extensions
         public static Delegate[] GetDelegateContinuationsForDebuggerEx(
             this Task @this)
         {
-            object m_continuationObject = @this.m_continuationObject;
-            if (m_continuationObject == null)
+            object continuationObject = @this.m_continuationObject;
+            if (continuationObject == null)
             {
                 return default;
             }
 
-            if (m_continuationObject == @this)
+            if (continuationObject == @this)
             {
                 return default;
             }
             else
             {
                 // Otherwise, parse the contents and build up an array of all the delegates involved.
-                return GetDelegatesFromContinuationObjectExtended(m_continuationObject);
+                return GetDelegatesFromContinuationObjectExtended(continuationObject);
             }
         }
 
